@@ -205,6 +205,8 @@ public class CarController : MonoBehaviour {
 		// Idle engine loop starts after a 2 second delay; its pitch is later raised and lowered to
 		// fake revving.
 		carIdle_audio.PlayDelayed (2);
+		EngineStart = false;
+		StartTheCar = true;
 		raceUp_audio = transform.gameObject.AddComponent<AudioSource> ();
 		raceUp_audio.clip = sound_raceUp;
 		raceUp_audio.playOnAwake = false;
