@@ -26,9 +26,9 @@ public class Level {
 		dialogs.loading = Hidden ("loading");
 
 		// The pads sit in front of their own camera, far from the world, so only they meet its rays.
-		GameObject hud = Make ("HUD Camera", new Vector3 (100, 0, -10), null, "Untagged");
-		Make ("pause", Vector3.up, Make ("excavatorcontrollers", Vector3.up, null, "Untagged").transform, "pause");
-		gamecontrol = Make ("gamecontrol", Vector3.up, null, "Untagged");
+		GameObject hud = Make ("HUD Camera", new Vector3 (100, 0, -10));
+		Make ("pause", Vector3.up, Make ("excavatorcontrollers", Vector3.up).transform, "pause");
+		gamecontrol = Make ("gamecontrol", Vector3.up);
 
 		GameObject vehicle = Make ("vehicle", new Vector3 (0, 0.5f, 0), null, "Player");
 		vehicle.AddComponent<Rigidbody> ().mass = 1500;
@@ -59,19 +59,18 @@ public class Level {
 		car.isGameHasMoreTires = true;
 		car.wheels = new Transform[6];
 		car.tyre = new Transform[6];
-		for (int i = 0; i < 6; i++)
-		{
-			car.wheels[i] = Make ("wheel" + i, vehicle.transform.position, vehicle.transform, "Untagged").transform;
+		for (int i = 0; i < 6; i++) {
+			car.wheels[i] = Make ("wheel" + i, vehicle.transform.position, vehicle.transform).transform;
 			car.wheels[i].gameObject.AddComponent<WheelCollider> ();
-			car.tyre[i] = Make ("tyre" + i, vehicle.transform.position, vehicle.transform, "Untagged").transform;
+			car.tyre[i] = Make ("tyre" + i, vehicle.transform.position, vehicle.transform).transform;
 		}
-		car.frdisks = new Transform[] { Make ("disk0", vehicle.transform.position, vehicle.transform, "Untagged").transform, Make ("disk1", vehicle.transform.position, vehicle.transform, "Untagged").transform };
+		car.frdisks = new Transform[] { Make ("disk0", vehicle.transform.position, vehicle.transform).transform, Make ("disk1", vehicle.transform.position, vehicle.transform).transform };
 
 		detection = vehicle.AddComponent<Detection2> ();
-		detection.jalnotraLife = new GameObject[] { Make ("life1", Vector3.up, hud.transform, "Untagged"), Make ("life2", Vector3.up, hud.transform, "Untagged"), Make ("life3", Vector3.up, hud.transform, "Untagged") };
+		detection.jalnotraLife = new GameObject[] { Make ("life1", Vector3.up, hud.transform), Make ("life2", Vector3.up, hud.transform), Make ("life3", Vector3.up, hud.transform) };
 		detection.lifeCount = 3;
 		detection.failSound = Asset<AudioClip> ("fail");
-		detection.parkingRef = Make ("parkingRef", new Vector3 (4, 0, 10), null, "Untagged");
+		detection.parkingRef = Make ("parkingRef", new Vector3 (4, 0, 10));
 		detection.dump = Hidden ("dump");
 		detection.dump.transform.position = new Vector3 (-6, 0.5f, 12);
 		detection.unloadV = Hidden ("unloadV");
@@ -85,30 +84,30 @@ public class Level {
 
 		transporter = Make ("transporter", new Vector3 (6, 1, 10), null, "transportertruck");
 		transporter.AddComponent<Rigidbody> ().isKinematic = true;
-		spinner = Make ("truckTyre", new Vector3 (6, 0.5f, 9), transporter.transform, "Untagged");
+		spinner = Make ("truckTyre", new Vector3 (6, 0.5f, 9), transporter.transform);
 		spinner.AddComponent<tyrerotate> ();
 		backslide = Make ("backslide", new Vector3 (6, 1, 12), null, "backslide");
 		dumper = Make ("dumper", new Vector3 (-6, 0.5f, 12), null, "dumper");
-		parking = Box ("Parking", new Vector3 (4, 0.5f, 10), new Vector3 (3, 1, 5), "Untagged");
-		parking2 = Box ("Parking2", new Vector3 (-6, 0.5f, 16), new Vector3 (3, 1, 5), "Untagged");
-		parking3 = Box ("Parking3", new Vector3 (-6, 0.5f, 24), new Vector3 (3, 1, 5), "Untagged");
-		cone = Box ("cone", new Vector3 (0, 0.5f, 5), new Vector3 (0.5f, 1, 0.5f), "Untagged");
+		parking = Box ("Parking", new Vector3 (4, 0.5f, 10), new Vector3 (3, 1, 5));
+		parking2 = Box ("Parking2", new Vector3 (-6, 0.5f, 16), new Vector3 (3, 1, 5));
+		parking3 = Box ("Parking3", new Vector3 (-6, 0.5f, 24), new Vector3 (3, 1, 5));
+		cone = Box ("cone", new Vector3 (0, 0.5f, 5), new Vector3 (0.5f, 1, 0.5f));
 		ground = Box ("ground", new Vector3 (0, -0.5f, 0), new Vector3 (60, 1, 60), "ground");
 
 		// A second vehicle stands above its own parking box.
-		GameObject other = Box ("car2", new Vector3 (20, 1, 0), new Vector3 (2, 1, 4), "Untagged");
+		GameObject other = Box ("car2", new Vector3 (20, 1, 0), new Vector3 (2, 1, 4));
 		other.AddComponent<Rigidbody> ();
 		parker = other.AddComponent<Detection> ();
 		parker.parking = Hidden ("parked");
-		parker.parkingRef = Make ("parkingRef2", new Vector3 (20.5f, 0, 0.5f), null, "Untagged");
+		parker.parkingRef = Make ("parkingRef2", new Vector3 (20.5f, 0, 0.5f));
 		parker.parkingRef.transform.rotation = Quaternion.Euler (0, 90, 0);
-		Box ("Parking", new Vector3 (20, 0.1f, 0), new Vector3 (3, 0.2f, 5), "Untagged");
+		Box ("Parking", new Vector3 (20, 0.1f, 0), new Vector3 (3, 0.2f, 5));
 
-		riser = Make ("riser", new Vector3 (-10, 0, 0), null, "Untagged");
+		riser = Make ("riser", new Vector3 (-10, 0, 0));
 		riser.AddComponent<DelItSelf> ();
 	}
 
-	static GameObject Make (string name, Vector3 position, Transform parent, string tag) {
+	static GameObject Make (string name, Vector3 position, Transform parent = null, string tag = "Untagged") {
 		GameObject o = new GameObject (name);
 		o.tag = tag;
 		o.transform.parent = parent;
@@ -122,7 +121,7 @@ public class Level {
 		return o;
 	}
 
-	static GameObject Box (string name, Vector3 position, Vector3 size, string tag) {
+	static GameObject Box (string name, Vector3 position, Vector3 size, string tag = "Untagged") {
 		GameObject o = Make (name, position, null, tag);
 		o.AddComponent<Collider> ().size = size;
 		return o;
@@ -130,7 +129,7 @@ public class Level {
 
 	// A button in front of the HUD camera; the ones whose picture changes carry a SpriteRenderer.
 	GameObject Pad (string name, float x, float y, bool drawn) {
-		GameObject o = Box (name, new Vector3 (x, y, 0), new Vector3 (1, 1, 0.2f), "Untagged");
+		GameObject o = Box (name, new Vector3 (x, y, 0), new Vector3 (1, 1, 0.2f));
 		if (drawn)
 			o.AddComponent<SpriteRenderer> ();
 		return o;
