@@ -128,7 +128,7 @@ public class Level {
 	}
 
 	// A button in front of the HUD camera; the ones whose picture changes carry a SpriteRenderer.
-	GameObject Pad (string name, float x, float y, bool drawn) {
+	static GameObject Pad (string name, float x, float y, bool drawn) {
 		GameObject o = Box (name, new Vector3 (x, y, 0), new Vector3 (1, 1, 0.2f));
 		if (drawn)
 			o.AddComponent<SpriteRenderer> ();
@@ -144,9 +144,18 @@ public class Level {
 			Engine.Frame (1 / 60f);
 	}
 
+	// Where a pad stands on the screen, as the HUD camera shows it.
+	public Vector3 ScreenPoint (GameObject pad) {
+		return car.hcamera.WorldToScreenPoint (pad.transform.position);
+	}
+
+	public WheelCollider Wheel (int n) {
+		return car.wheels[n].GetComponent<WheelCollider> ();
+	}
+
 	// Holds the mouse button on a pad for some frames; Release lets it go where it is.
 	public void Hold (GameObject pad, int frames) {
-		Input.mousePosition = car.hcamera.WorldToScreenPoint (pad.transform.position);
+		Input.mousePosition = ScreenPoint (pad);
 		Input.mouseHeld = true;
 		Play (frames);
 	}

@@ -10,17 +10,17 @@ Level.Play (1);
 Step ("level 5 starts", "pads at screen x " + X (car.GasPad) + ", " + X (car.BreakPad) + ", " + X (car.GearPad));
 
 level.Hold (car.GasPad, 20);
-Step ("gas held 20 frames", "rear torque " + Wheel (2).motorTorque.ToString ("0") + ", pitch " + car.carIdle_audio.pitch.ToString ("0.00"));
+Step ("gas held 20 frames", "rear torque " + level.Wheel (2).motorTorque.ToString ("0") + ", pitch " + car.carIdle_audio.pitch.ToString ("0.00"));
 level.Release ();
-Step ("gas released", "rear torque " + Wheel (2).motorTorque.ToString ("0") + ", pitch " + car.carIdle_audio.pitch.ToString ("0.00"));
+Step ("gas released", "rear torque " + level.Wheel (2).motorTorque.ToString ("0") + ", pitch " + car.carIdle_audio.pitch.ToString ("0.00"));
 
 level.Click (car.GearPad);
 level.Hold (car.GasPad, 5);
-Step ("reverse, gas held", "gear " + car.GearPad.GetComponent<SpriteRenderer> ().sprite.name + ", rear torque " + Wheel (2).motorTorque.ToString ("0"));
+Step ("reverse, gas held", "gear " + car.GearPad.GetComponent<SpriteRenderer> ().sprite.name + ", rear torque " + level.Wheel (2).motorTorque.ToString ("0"));
 level.Release ();
 
 level.Hold (car.BreakPad, 1);
-Step ("brake pressed", "brake torque " + Wheel (0).brakeTorque + " on each wheel, rear torque " + Wheel (2).motorTorque.ToString ("0"));
+Step ("brake pressed", "brake torque " + level.Wheel (0).brakeTorque + " on each wheel, rear torque " + level.Wheel (2).motorTorque.ToString ("0"));
 level.Release ();
 
 level.Click (car.hornButton);
@@ -50,9 +50,5 @@ void Step (string what, string changed) {
 }
 
 string X (GameObject pad) {
-	return car.hcamera.WorldToScreenPoint (pad.transform.position).x.ToString ("0");
-}
-
-WheelCollider Wheel (int n) {
-	return car.wheels[n].GetComponent<WheelCollider> ();
+	return level.ScreenPoint (pad).x.ToString ("0");
 }

@@ -95,6 +95,6 @@ public class DialogTests : LevelTests {
 		level = new Level ();
 		Level.Play (1);
 		level.Hold (level.car.GasPad, 1);
-		Assert.Equal (120, Wheel (level, 2).motorTorque, 3);
+		Assert.Equal (120, level.Wheel (2).motorTorque, 3);
 	}
 }

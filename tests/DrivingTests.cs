@@ -10,7 +10,7 @@ public class DrivingTests : LevelTests {
 	}
 
 	static void Touch (Level level, GameObject pad, TouchPhase phase, int frames = 1) {
-		Vector3 at = level.car.hcamera.WorldToScreenPoint (pad.transform.position);
+		Vector3 at = level.ScreenPoint (pad);
 		Input.touches = new[] { new Touch { position = new Vector2 (at.x, at.y), phase = phase } };
 		Level.Play (frames);
 	}
@@ -18,10 +18,9 @@ public class DrivingTests : LevelTests {
 	[Fact]
 	public void PadsMoveToTheRightEdgeAndTheHandleLoads () {
 		Level level = Load ();
-		Camera hud = level.car.hcamera;
-		Assert.Equal (730, hud.WorldToScreenPoint (level.car.GasPad.transform.position).x, 2);
-		Assert.Equal (620, hud.WorldToScreenPoint (level.car.BreakPad.transform.position).x, 2);
-		Assert.Equal (700, hud.WorldToScreenPoint (level.car.GearPad.transform.position).x, 2);
+		Assert.Equal (730, level.ScreenPoint (level.car.GasPad).x, 2);
+		Assert.Equal (620, level.ScreenPoint (level.car.BreakPad).x, 2);
+		Assert.Equal (700, level.ScreenPoint (level.car.GearPad).x, 2);
 		Assert.NotNull (typeof (CarController).GetField ("handleTexture", BindingFlags.NonPublic | BindingFlags.Instance).GetValue (level.car));
 	}
 
@@ -30,16 +29,16 @@ public class DrivingTests : LevelTests {
 		Level level = Load ();
 		Quaternion still = level.spinner.transform.localRotation;
 		level.Hold (level.car.GasPad, 20);
-		Assert.Equal (120, Wheel (level, 2).motorTorque, 3);
-		Assert.Equal (120, Wheel (level, 3).motorTorque, 3);
-		Assert.Equal (0, Wheel (level, 0).motorTorque);
+		Assert.Equal (120, level.Wheel (2).motorTorque, 3);
+		Assert.Equal (120, level.Wheel (3).motorTorque, 3);
+		Assert.Equal (0, level.Wheel (0).motorTorque);
 		Assert.Equal (Quaternion.Euler (30, 0, 0), level.car.GasPad.transform.localRotation);
 		Assert.Equal (1.2f, level.car.carIdle_audio.pitch, 3);
 		Assert.NotEqual (still, level.spinner.transform.localRotation);
 		level.Hold (level.car.GasPad, 40);
 		Assert.InRange (level.car.carIdle_audio.pitch, 1.4f, 1.411f);
 		level.Release ();
-		Assert.Equal (0, Wheel (level, 2).motorTorque);
+		Assert.Equal (0, level.Wheel (2).motorTorque);
 		Assert.InRange (level.car.carIdle_audio.pitch, 1.38f, 1.391f);
 		Level.Play (30);
 		Assert.InRange (level.car.carIdle_audio.pitch, 0.98f, 1f);
@@ -47,8 +46,8 @@ public class DrivingTests : LevelTests {
 		PlayerPrefs.SetInt ("fourwheeldrive", 1);
 		level = Load ();
 		level.Hold (level.car.GasPad, 1);
-		Assert.Equal (120, Wheel (level, 0).motorTorque, 3);
-		Assert.Equal (120, Wheel (level, 1).motorTorque, 3);
+		Assert.Equal (120, level.Wheel (0).motorTorque, 3);
+		Assert.Equal (120, level.Wheel (1).motorTorque, 3);
 	}
 
 	[Fact]
@@ -57,17 +56,17 @@ public class DrivingTests : LevelTests {
 		level.Hold (level.car.GasPad, 5);
 		Input.mousePosition = new Vector3 (0, 0, 0);
 		level.Release ();
-		Assert.Equal (120, Wheel (level, 2).motorTorque, 3);
+		Assert.Equal (120, level.Wheel (2).motorTorque, 3);
 		level.Hold (level.car.BreakPad, 1);
 		for (int n = 0; n < 4; n++)
-			Assert.Equal (1500, Wheel (level, n).brakeTorque);
-		Assert.Equal (0, Wheel (level, 2).motorTorque);
-		Assert.Equal (0, Wheel (level, 3).motorTorque);
+			Assert.Equal (1500, level.Wheel (n).brakeTorque);
+		Assert.Equal (0, level.Wheel (2).motorTorque);
+		Assert.Equal (0, level.Wheel (3).motorTorque);
 		Assert.Equal (level.car.Center_of_Mass_Break, level.car.rigidbody.centerOfMass);
 		Assert.Equal (Quaternion.Euler (30, 0, 0), level.car.BreakPad.transform.localRotation);
 		Assert.False (tyrerotate.rotations);
 		level.Release ();
-		Assert.Equal (0, Wheel (level, 0).brakeTorque);
+		Assert.Equal (0, level.Wheel (0).brakeTorque);
 		Assert.Equal (level.car.Center_of_Mass, level.car.rigidbody.centerOfMass);
 	}
 
@@ -77,7 +76,7 @@ public class DrivingTests : LevelTests {
 		level.Click (level.car.GearPad);
 		Assert.Same (level.car.gearReverse, SpriteOf (level.car.GearPad));
 		level.Hold (level.car.GasPad, 1);
-		Assert.Equal (-120, Wheel (level, 2).motorTorque, 3);
+		Assert.Equal (-120, level.Wheel (2).motorTorque, 3);
 		level.Release ();
 		level.Click (level.car.GearPad);
 		Assert.Same (level.car.gearForward, SpriteOf (level.car.GearPad));
@@ -112,8 +111,8 @@ public class DrivingTests : LevelTests {
 		Input.mouseHeld = true;
 		Level.Play (2);
 		level.Release ();
-		Assert.Equal (0, Wheel (level, 2).motorTorque);
-		Assert.Equal (0, Wheel (level, 0).brakeTorque);
+		Assert.Equal (0, level.Wheel (2).motorTorque);
+		Assert.Equal (0, level.Wheel (0).brakeTorque);
 		Assert.Null (SpriteOf (level.car.GearPad));
 		Assert.Null (SpriteOf (level.car.water));
 		Assert.False (level.car.inerCam.activeSelf);
@@ -126,15 +125,15 @@ public class DrivingTests : LevelTests {
 		Level level = Load ();
 		CarController car = level.car;
 		Touch (level, car.GasPad, TouchPhase.Began);
-		Assert.Equal (120, Wheel (level, 2).motorTorque, 3);
+		Assert.Equal (120, level.Wheel (2).motorTorque, 3);
 		Touch (level, car.GasPad, TouchPhase.Stationary, 44);
 		Touch (level, car.GasPad, TouchPhase.Ended);
-		Assert.Equal (0, Wheel (level, 2).motorTorque);
+		Assert.Equal (0, level.Wheel (2).motorTorque);
 		Touch (level, car.BreakPad, TouchPhase.Began);
-		Assert.Equal (1500, Wheel (level, 0).brakeTorque);
+		Assert.Equal (1500, level.Wheel (0).brakeTorque);
 		Input.touches = new Touch[0];
 		Level.Play (1);
-		Assert.Equal (0, Wheel (level, 0).brakeTorque);
+		Assert.Equal (0, level.Wheel (0).brakeTorque);
 
 		Touch (level, car.hornButton, TouchPhase.Began);
 		Touch (level, car.hornButton, TouchPhase.Stationary);
@@ -157,11 +156,11 @@ public class DrivingTests : LevelTests {
 		Level level = Load ();
 		CarController car = level.car;
 		car.steer = 20;
-		Wheel (level, 0).rpm = 100;
-		Wheel (level, 5).rpm = 100;
+		level.Wheel (0).rpm = 100;
+		level.Wheel (5).rpm = 100;
 		Level.Play (1);
-		Assert.Equal (20, Wheel (level, 0).steerAngle);
-		Assert.Equal (20, Wheel (level, 1).steerAngle);
+		Assert.Equal (20, level.Wheel (0).steerAngle);
+		Assert.Equal (20, level.Wheel (1).steerAngle);
 		Assert.Equal (Quaternion.Euler (0, 20, 0), car.frdisks[0].localRotation);
 		Assert.Equal (Quaternion.Euler (0, 20, 0), car.frdisks[1].localRotation);
 		Assert.Equal (Quaternion.Euler (100 * 6 * Time.deltaTime, 0, 0), car.tyre[0].localRotation);
@@ -180,9 +179,9 @@ public class DrivingTests : LevelTests {
 		level.car.Pause (true);
 		level.Hold (level.car.GasPad, 3);
 		for (int n = 0; n < 4; n++)
-			Assert.Equal (1350, Wheel (level, n).brakeTorque);
-		Assert.Equal (0, Wheel (level, 2).motorTorque);
-		Assert.Equal (0, Wheel (level, 3).motorTorque);
+			Assert.Equal (1350, level.Wheel (n).brakeTorque);
+		Assert.Equal (0, level.Wheel (2).motorTorque);
+		Assert.Equal (0, level.Wheel (3).motorTorque);
 		level.car.SoundStop ();
 		Assert.False (level.car.carIdle_audio.isPlaying);
 		level.car.carIdle_audio.Play ();
@@ -201,7 +200,7 @@ public class DrivingTests : LevelTests {
 			Level level = Load ();
 			stop (level.car);
 			level.Hold (level.car.GasPad, 2);
-			Assert.Equal (0, Wheel (level, 2).motorTorque);
+			Assert.Equal (0, level.Wheel (2).motorTorque);
 			level.Release ();
 		}
 	}

@@ -21,8 +21,4 @@ public abstract class LevelTests {
 		Level.Play (1);
 		return level;
 	}
-
-	protected static WheelCollider Wheel (Level level, int n) {
-		return level.car.wheels[n].GetComponent<WheelCollider> ();
-	}
 }
