@@ -597,14 +597,15 @@ public class CarController : MonoBehaviour {
 			GetCollider(0).steerAngle = steer;
 			GetCollider(1).steerAngle = steer;
 			
-			// While braking, rear motor torque is zeroed so brake and drive never fight on those
-			// wheels.
+			// While braking, motor torque is zeroed so brake and drive never fight on any wheel.
 			if (brake > 0)
 			{
 				GetCollider(0).brakeTorque = brake;
 				GetCollider(1).brakeTorque = brake;
 				GetCollider(2).brakeTorque = brake;
 				GetCollider(3).brakeTorque = brake;
+				GetCollider(0).motorTorque = 0;
+				GetCollider(1).motorTorque = 0;
 				GetCollider(2).motorTorque = 0;
 				GetCollider(3).motorTorque = 0; 
 			}
@@ -708,6 +709,8 @@ public class CarController : MonoBehaviour {
 		GetCollider(1).brakeTorque = this.rigidbody.mass*0.9f;
 		GetCollider(2).brakeTorque = this.rigidbody.mass*0.9f;
 		GetCollider(3).brakeTorque = this.rigidbody.mass*0.9f;
+		GetCollider(0).motorTorque = 0;
+		GetCollider(1).motorTorque = 0;
 		GetCollider(2).motorTorque = 0;
 		GetCollider(3).motorTorque = 0; 
 	}

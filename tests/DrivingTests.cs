@@ -52,16 +52,17 @@ public class DrivingTests : LevelTests {
 
 	[Fact]
 	public void BrakeHoldsAllFourWheelsWhilePressed () {
+		PlayerPrefs.SetInt ("fourwheeldrive", 1);
 		Level level = Load ();
 		level.Hold (level.car.GasPad, 5);
 		Input.mousePosition = new Vector3 (0, 0, 0);
 		level.Release ();
 		Assert.Equal (120, level.Wheel (2).motorTorque, 3);
 		level.Hold (level.car.BreakPad, 1);
-		for (int n = 0; n < 4; n++)
+		for (int n = 0; n < 4; n++) {
 			Assert.Equal (1500, level.Wheel (n).brakeTorque);
-		Assert.Equal (0, level.Wheel (2).motorTorque);
-		Assert.Equal (0, level.Wheel (3).motorTorque);
+			Assert.Equal (0, level.Wheel (n).motorTorque);
+		}
 		Assert.Equal (level.car.Center_of_Mass_Break, level.car.rigidbody.centerOfMass);
 		Assert.Equal (Quaternion.Euler (30, 0, 0), level.car.BreakPad.transform.localRotation);
 		Assert.False (tyrerotate.rotations);
@@ -174,14 +175,15 @@ public class DrivingTests : LevelTests {
 
 	[Fact]
 	public void PauseHoldsStillAndSoundsStop () {
+		PlayerPrefs.SetInt ("fourwheeldrive", 1);
 		Level level = Load ();
 		level.Hold (level.car.GasPad, 3);
 		level.car.Pause (true);
 		level.Hold (level.car.GasPad, 3);
-		for (int n = 0; n < 4; n++)
+		for (int n = 0; n < 4; n++) {
 			Assert.Equal (1350, level.Wheel (n).brakeTorque);
-		Assert.Equal (0, level.Wheel (2).motorTorque);
-		Assert.Equal (0, level.Wheel (3).motorTorque);
+			Assert.Equal (0, level.Wheel (n).motorTorque);
+		}
 		level.car.SoundStop ();
 		Assert.False (level.car.carIdle_audio.isPlaying);
 		level.car.carIdle_audio.Play ();
