@@ -81,7 +81,7 @@ public class CarController : MonoBehaviour {
 	bool flag = false;
 	private bool reachedMaxRotation;
 	private bool isMouseUp;
-	private int platform;
+	private RuntimePlatform platform;
 
 	
 	RaycastHit hitt;
@@ -136,7 +136,7 @@ public class CarController : MonoBehaviour {
 	
 	int levels;
 	
-	bool sir= false, camS = false;
+	bool isWaterOn= false, isInnerCameraOn = false;
 	public GameObject cameraS;
 	public GameObject inerCam;
 	public Sprite s1,s2;
@@ -148,8 +148,8 @@ public class CarController : MonoBehaviour {
 	
 	void Start () 
 	{
-		sir = false;
-		camS = false;
+		isWaterOn = false;
+		isInnerCameraOn = false;
 		levels = Application.loadedLevel;
 		isGameStart = true;
 		yamount = 0.0f;
@@ -170,7 +170,7 @@ public class CarController : MonoBehaviour {
 		apply_gas = false;
 		apply_brakes = false;
 		
-		platform = (int)Application.platform;
+		platform = Application.platform;
 		carscript = (CarController)transform.GetComponent ("CarController");
 		flag = false;
 		//positions
@@ -191,7 +191,7 @@ public class CarController : MonoBehaviour {
 		// Default of 15 gives 270 / 15 = 18; a saved "steer" of 0 would divide by zero and give
 		// infinity.
 		divider = 270.0f / PlayerPrefs.GetInt ("steer", 15);
-		isFourWheelDrive = PlayerPrefs.GetInt ("fourwheeldrive") == 1 ? true : false;
+		isFourWheelDrive = PlayerPrefs.GetInt ("fourwheeldrive") == 1;
 		handleTexture = (Texture2D)Resources.Load ("handle", typeof(Texture2D));
 		
 		// Two sources are added at runtime so the looping idle sound and the rev sound can play at
@@ -262,7 +262,7 @@ public class CarController : MonoBehaviour {
 			{				
 				// On a phone, lifting every finger releases both pedals; in the editor the mouse
 				// handling below does this instead.
-				if(platform == (int)RuntimePlatform.Android ||platform == (int)RuntimePlatform.IPhonePlayer)
+				if(platform == RuntimePlatform.Android ||platform == RuntimePlatform.IPhonePlayer)
 				{
 					power = 0.0f;
 					brake = 0.0f;
@@ -275,7 +275,7 @@ public class CarController : MonoBehaviour {
 			touchDown = false;
 			// Editor path: the mouse stands in for one finger. Gas is held while the button is
 			// down, while brake, gear, camera and water toggle only on the press frame.
-			if( platform == ((int)RuntimePlatform.OSXEditor) || platform == ((int)RuntimePlatform.WindowsEditor))
+			if( platform == RuntimePlatform.OSXEditor || platform == RuntimePlatform.WindowsEditor)
 			{
 				ray = hcamera.ScreenPointToRay(Input.mousePosition);
 				if (Physics.Raycast(ray,out hit))
@@ -312,33 +312,33 @@ public class CarController : MonoBehaviour {
 						
 						if (hit.collider.gameObject == cameraS)
 						{
-							if(camS == false)
+							if(isInnerCameraOn == false)
 							{
 								inerCam.SetActive(true);
-								camS = true;
+								isInnerCameraOn = true;
 							}
 							else 
-							if(camS == true)
+							if(isInnerCameraOn == true)
 							{
 								inerCam.SetActive(false);
-								camS = false;
+								isInnerCameraOn = false;
 							}
 						}
 						
 						if(hit.collider.gameObject == water || hit.collider.tag == "w" || hit.collider.name == "water")
 						{
-							if(sir == false)
+							if(isWaterOn == false)
 							{
 								water.GetComponent<SpriteRenderer>().sprite = s1;
-								sir = true;
+								isWaterOn = true;
 								audio.clip = waterfallSound;
 								audio.loop = true;
 								audio.Play();
 							}
-							else if(sir == true)
+							else if(isWaterOn == true)
 							{
 								water.GetComponent<SpriteRenderer>().sprite = s2;
-								sir = false;
+								isWaterOn = false;
 								audio.Stop();
 								
 							}
@@ -407,7 +407,6 @@ public class CarController : MonoBehaviour {
 			{
 				// First pass: each finger's touch start or end changes pedals and toggles; a
 				// finger held down gives no new input after its first frame.
-				bool c = false;
 				for(;i < touchCount && !isGameOver ; i++)
 				{
 					touch = Input.GetTouch(i);
@@ -465,32 +464,32 @@ public class CarController : MonoBehaviour {
 							
 							if (hit.collider.gameObject == cameraS)
 							{
-								if(camS == false)
+								if(isInnerCameraOn == false)
 								{
 									inerCam.SetActive(true);
-									camS = true;
+									isInnerCameraOn = true;
 								}
-								else if(camS == true)
+								else if(isInnerCameraOn == true)
 								{
 									inerCam.SetActive(false);
-									camS = false;
+									isInnerCameraOn = false;
 								}
 							}
 							
 							if(hit.collider.gameObject == water || hit.collider.tag == "w" || hit.collider.name == "water")
 							{
-								if(sir == false)
+								if(isWaterOn == false)
 								{
 									water.GetComponent<SpriteRenderer>().sprite = s1;
-									sir = true;
+									isWaterOn = true;
 									audio.clip = waterfallSound;
 									audio.loop = true;
 									audio.Play();
 								}
-								else if(sir == true)
+								else if(isWaterOn == true)
 								{
 									water.GetComponent<SpriteRenderer>().sprite = s2;
-									sir = false;
+									isWaterOn = false;
 									audio.Stop();
 									
 								}
@@ -587,12 +586,12 @@ public class CarController : MonoBehaviour {
 				this.rigidbody.centerOfMass = Center_of_Mass_Break;
 				// Brake torque scales with the body's mass, so heavier vehicles get a stronger
 				// brake.
-				brake = this.rigidbody.mass*1f;
+				brake = this.rigidbody.mass;
 			}
 			
 			// With the default enginePower of 200, gas gives 0.6 * 200 = 120 forward or -120 in
 			// reverse.
-			power = power * enginePower * 1;
+			power = power * enginePower;
 			
 			GetCollider(0).steerAngle = steer;
 			GetCollider(1).steerAngle = steer;
