@@ -64,12 +64,12 @@ public class GameDialogs : MonoBehaviour {
 			PlayerPrefs.SetInt("LevelOpen",Application.loadedLevel-1);
 		}
 
-		int i = PlayerPrefs.GetInt("Cash");
+		int cash = PlayerPrefs.GetInt("Cash");
 		// Cash is raised to at least 1000 per level beyond index 2, for example scene 5 gives
 		// 3000, and is never lowered.
-		int j = (Application.loadedLevel - 2) * 1000;
-		if (i < j){
-			PlayerPrefs.SetInt("Cash",(Application.loadedLevel - 2) * 1000);
+		int levelCash = (Application.loadedLevel - 2) * 1000;
+		if (cash < levelCash){
+			PlayerPrefs.SetInt("Cash",levelCash);
 		}
 	}
 	
@@ -81,13 +81,13 @@ public class GameDialogs : MonoBehaviour {
 		DisableVehControls (false);
 		ShowAdd ();
 	}
-	public void Dia_Paused (bool a)
+	public void Dia_Paused (bool show)
 	{
-		paused.SetActive (a);
-		allBG.SetActive (a);
+		paused.SetActive (show);
+		allBG.SetActive (show);
 		// Pads are hidden while paused and shown again on resume.
-		DisableVehControls (!a);
-		if(a){
+		DisableVehControls (!show);
+		if(show){
 			MoPubAds.showBanner();
 		} else {
 			MoPubAds.hideBanner();
@@ -111,11 +111,11 @@ public class GameDialogs : MonoBehaviour {
 		ShowAdd ();
 	}
 	
-	public void DisableVehControls (bool a)
+	public void DisableVehControls (bool active)
 	{
-		gearpad.SetActive (a);
-		breakpad.SetActive (a);
-		racepad.SetActive (a);
+		gearpad.SetActive (active);
+		breakpad.SetActive (active);
+		racepad.SetActive (active);
 
 	}
 
