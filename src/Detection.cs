@@ -4,7 +4,7 @@ public class Detection : MonoBehaviour {
 	public GameObject parking;
 	public GameObject parkingRef;
 	
-	bool status = false;
+	bool isParked = false;
 	
 	RaycastHit hit;
 	
@@ -20,13 +20,13 @@ public class Detection : MonoBehaviour {
 		// onto parkingRef once.
 		if (Physics.Raycast(transform.position,-dir,out hit,20))
 		{
-			if (hit.collider.name == "Parking" && !status)
+			if (hit.collider.name == "Parking" && !isParked)
 			{
 				// Kinematic first so physics does not push the body away from the snapped pose.
 				this.rigidbody.isKinematic = true;
 				transform.position = new Vector3(parkingRef.transform.position.x,transform.position.y,parkingRef.transform.position.z);
 				transform.rotation = parkingRef.transform.rotation;
-				status = true;
+				isParked = true;
 				parking.SetActive(true);
 			}
 		}
