@@ -2,7 +2,7 @@ using System;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Jobs 17 to 21 of shared/jobs.md: the dialogs on the main camera.</summary>
+/// <summary>The dialogs on the main camera.</summary>
 public class DialogTests : LevelTests {
 	static void AssertPadsShown (Level level, bool shown) {
 		Assert.Equal (shown, level.car.GasPad.activeSelf);

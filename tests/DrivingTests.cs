@@ -3,7 +3,7 @@ using System.Reflection;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Jobs 1 to 10 of shared/jobs.md: driving from the pads.</summary>
+/// <summary>Driving from the pads.</summary>
 public class DrivingTests : LevelTests {
 	static Sprite SpriteOf (GameObject o) {
 		return o.GetComponent<SpriteRenderer> ().sprite;

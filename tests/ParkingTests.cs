@@ -2,7 +2,7 @@ using System;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Jobs 11 to 16 of shared/jobs.md: parking stages and hits.</summary>
+/// <summary>Parking stages and hits.</summary>
 public class ParkingTests : LevelTests {
 	static void Near (Vector3 expected, Vector3 actual) {
 		Assert.Equal (expected.ToString (), actual.ToString ());
